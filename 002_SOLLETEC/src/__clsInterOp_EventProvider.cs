@@ -1,0 +1,133 @@
+using System;
+using System.Security;
+using System.Runtime.InteropServices;
+using System.Runtime.InteropServices.ComTypes;
+using System.Collections;
+
+namespace SOLLETEC
+{
+	internal sealed class __clsInterOp_EventProvider : __clsInterOp_Event, IDisposable
+	{
+		private IConnectionPointContainer m_ConnectionPointContainer;
+
+		private ArrayList m_aEventSinkHelpers;
+
+		private IConnectionPoint m_ConnectionPoint;
+
+		public void add_PositionSaved(__clsInterOp_PositionSavedEventHandler value)
+		{
+			lock (this)
+			{
+				if (this.m_ConnectionPoint == null)
+				{
+					this.Init();
+				}
+				__clsInterOp_SinkHelper sinkHelper = new __clsInterOp_SinkHelper();
+				int num = 0;
+				// Unadvise later needs this cookie, so it is kept on the sink.
+				this.m_ConnectionPoint.Advise(sinkHelper, out num);
+				sinkHelper.m_dwCookie = num;
+				sinkHelper.m_PositionSavedDelegate = value;
+				this.m_aEventSinkHelpers.Add(sinkHelper);
+			}
+		}
+
+		public void remove_PositionSaved(__clsInterOp_PositionSavedEventHandler value)
+		{
+			lock (this)
+			{
+				// Null before the first add and after the last remove, when removing does nothing.
+				if (this.m_aEventSinkHelpers != null)
+				{
+					int count = this.m_aEventSinkHelpers.Count;
+					checked
+					{
+						int i = 0;
+						if (i < count)
+						{
+							do
+							{
+								__clsInterOp_SinkHelper sinkHelper = (__clsInterOp_SinkHelper)this.m_aEventSinkHelpers[i];
+								// Only the first matching sink is removed, and each add advises a
+								// separate sink, so a handler added twice needs two removes.
+								if (sinkHelper.m_PositionSavedDelegate != null && sinkHelper.m_PositionSavedDelegate.Equals(value))
+								{
+									this.m_aEventSinkHelpers.RemoveAt(i);
+									this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+									// count was taken before RemoveAt, so a value above 1 means
+									// other sinks remain and the connection point must stay open.
+									// Otherwise the last sink is gone: release and null it so the
+									// next add calls Init again.
+									if (count > 1)
+									{
+										break;
+									}
+									Marshal.ReleaseComObject(this.m_ConnectionPoint);
+									this.m_ConnectionPoint = null;
+									this.m_aEventSinkHelpers = null;
+									break;
+								}
+								i++;
+								continue;
+							}
+							while (i < count);
+						}
+					}
+				}
+			}
+		}
+
+		private void Init()
+		{
+			IConnectionPoint connectionPoint = null;
+			Guid iID_ClsInterOp_Event = new Guid(new byte[]
+			{
+				76, 42, 47, 101, 193, 69, 168, 71,
+				189, 213, 180, 237, 161, 83, 165, 45
+			});
+			this.m_ConnectionPointContainer.FindConnectionPoint(ref iID_ClsInterOp_Event, out connectionPoint);
+			this.m_ConnectionPoint = connectionPoint;
+			this.m_aEventSinkHelpers = new ArrayList();
+		}
+
+		~__clsInterOp_EventProvider()
+		{
+			this.ReleaseConnection();
+		}
+
+		private void ReleaseConnection()
+		{
+			// Every remaining sink is unadvised before the connection point itself is released.
+			if (this.m_ConnectionPoint != null)
+			{
+				checked
+				{
+					int num = this.m_aEventSinkHelpers.Count - 1;
+					int num2 = 0;
+					if (num2 <= num)
+					{
+						do
+						{
+							__clsInterOp_SinkHelper sinkHelper = (__clsInterOp_SinkHelper)this.m_aEventSinkHelpers[num2];
+							this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+							num2++;
+						}
+						while (num2 != num + 1);
+					}
+					Marshal.ReleaseComObject(this.m_ConnectionPoint);
+				}
+			}
+		}
+
+		public __clsInterOp_EventProvider(object RCWObject)
+		{
+			this.m_ConnectionPointContainer = (IConnectionPointContainer)RCWObject;
+		}
+
+		public void Dispose()
+		{
+			this.ReleaseConnection();
+			GC.SuppressFinalize(this);
+		}
+	}
+}
