@@ -102,15 +102,32 @@ namespace IXRATIX
             }
         }
 
+        event __clsInterOp_PositionSavedEventHandler __clsInterOp_Event.PositionSaved
+        {
+            add { add_PositionSaved(value); }
+            remove { remove_PositionSaved(value); }
+        }
+
         public __clsInterOp_EventProvider(Object pUnk)
         {
             // The constructor does not connect; the connection is made on the first add.
             m_ConnectionPointContainer = (System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)pUnk;
         }
 
+        ~__clsInterOp_EventProvider()
+        {
+            //  Unadvise every remaining sink, then release the connection point
+            if (m_ConnectionPoint != null)
+            {
+                for (int i = 0; i < m_aEventSinkHelpers.Count; i++)
+                    m_ConnectionPoint.Unadvise(((__clsInterOp_SinkHelper)m_aEventSinkHelpers[i]).m_dwCookie);
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+            }
+        }
+
 		  public void Dispose()
 		  {
-				this.Finalize();
+				typeof(object).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
 				GC.SuppressFinalize(this);
 		  }
 

@@ -32,6 +32,18 @@ namespace SOLLETEC
 			}
 		}
 
+		event __clsInterOp_PositionSavedEventHandler __clsInterOp_Event.PositionSaved
+		{
+			add
+			{
+				this.add_PositionSaved(value);
+			}
+			remove
+			{
+				this.remove_PositionSaved(value);
+			}
+		}
+
 		public void remove_PositionSaved(__clsInterOp_PositionSavedEventHandler value)
 		{
 			lock (this)

@@ -131,6 +131,35 @@ namespace LANVILIN
 namespace LANVILIN
 {
     /// <summary>
+    /// The runtime hands the events of this interface to __clsInterOp_EventProvider.
+    /// </summary>
+    [System.Runtime.InteropServices.ComEventInterface( typeof(LANVILIN.__clsInterOp), typeof(LANVILIN.__clsInterOp_EventProvider))]
+    [System.Runtime.InteropServices.ComVisible( false)]
+    [System.Runtime.InteropServices.TypeLibType( System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
+    public interface __clsInterOp_Event
+    {
+        event __clsInterOp_PositionSavedEventHandler PositionSaved;
+    }
+}
+
+namespace LANVILIN
+{
+    /// <summary>
+    /// The coclass interface: new clsInterOp() creates clsInterOpClass.
+    /// </summary>
+    [System.Runtime.InteropServices.ComImport]
+    [System.Runtime.InteropServices.Guid( "F886CDF9-E521-4322-8337-B3FB88397E1E")]
+    [System.Runtime.InteropServices.CoClass( typeof(LANVILIN.clsInterOpClass))]
+    public interface clsInterOp :
+        _clsInterOp,
+        __clsInterOp_Event
+    {
+    }
+}
+
+namespace LANVILIN
+{
+    /// <summary>
     /// The source-interface list is NUL-separated and ends with an extra NUL, so the doubled
     /// terminator must stay; the name must match the event interface's full name.
     /// </summary>
@@ -178,5 +207,7 @@ namespace LANVILIN
         [System.Runtime.InteropServices.DispId( 1610809351)]
         [System.Runtime.CompilerServices.MethodImpl( System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern int GetHwnd();
+        
+        public virtual extern event __clsInterOp_PositionSavedEventHandler PositionSaved;
     }
 }

@@ -86,12 +86,33 @@ namespace LANVILIN
             }
         }
 
+        event __clsInterOp_PositionSavedEventHandler __clsInterOp_Event.PositionSaved
+        {
+            add { this.add_PositionSaved(value); }
+            remove { this.remove_PositionSaved(value); }
+        }
+
         /// <summary>
         /// Throws InvalidCastException unless the object implements IConnectionPointContainer.
         /// </summary>
         public __clsInterOp_EventProvider(object RCW)
         {
             this.m_ConnectionPointContainer = (IConnectionPointContainer)RCW;
+        }
+
+        /// <summary>
+        /// Unadvises every remaining sink, then releases the connection point.
+        /// </summary>
+        ~__clsInterOp_EventProvider()
+        {
+            if (this.m_ConnectionPoint != null)
+            {
+                foreach (__clsInterOp_SinkHelper helper in this.m_aEventSinkHelpers)
+                {
+                    this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                }
+                Marshal.ReleaseComObject(this.m_ConnectionPoint);
+            }
         }
 
         public void Dispose()

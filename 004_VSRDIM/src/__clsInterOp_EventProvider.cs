@@ -73,6 +73,11 @@ namespace VSRDIM {
             }
         }
 
+        event __clsInterOp_PositionSavedEventHandler __clsInterOp_Event.PositionSaved {
+            add { add_PositionSaved(value); }
+            remove { remove_PositionSaved(value); }
+        }
+
         /// <summary>
         /// If cp does not implement IConnectionPointContainer, the cast throws here.
         /// </summary>
@@ -80,8 +85,18 @@ namespace VSRDIM {
             m_ConnectionPointContainer = (System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)cp;
         }
 
+        ~__clsInterOp_EventProvider() {
+            // Unadvise every remaining sink, then release the connection point.
+            if (m_ConnectionPoint != null) {
+                foreach (__clsInterOp_SinkHelper tempSinkHelper in m_aEventSinkHelpers) {
+                    m_ConnectionPoint.Unadvise(tempSinkHelper.m_dwCookie);
+                }
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+            }
+        }
+
         public void Dispose() {
-            Finalize();
+            typeof(object).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
             System.GC.SuppressFinalize(this);
         }
     }

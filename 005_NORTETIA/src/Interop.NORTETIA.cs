@@ -93,9 +93,35 @@ namespace NORTETIA
             }
         }
         
+        ///  Event PositionSaved of __clsInterOp_Event
+        event __clsInterOp_PositionSavedEventHandler __clsInterOp_Event.PositionSaved
+        {
+            add
+            {
+                this.add_PositionSaved(value);
+            }
+            remove
+            {
+                this.remove_PositionSaved(value);
+            }
+        }
+        
         public __clsInterOp_EventProvider(object pUnkCP)
         {
             m_ConnectionPointContainer = ((System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)(pUnkCP));
+        }
+        
+        /// Unadvises every remaining sink, then releases the connection point.
+        ~__clsInterOp_EventProvider()
+        {
+            if ((m_ConnectionPoint != null))
+            {
+                for (int i = 0; (i < m_aEventSinkHelpers.Count); i = (i + 1))
+                {
+                    m_ConnectionPoint.Unadvise(((__clsInterOp_SinkHelper)(m_aEventSinkHelpers[i])).m_dwCookie);
+                }
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+            }
         }
         
         public void Dispose()

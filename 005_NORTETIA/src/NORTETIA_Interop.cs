@@ -110,6 +110,19 @@ namespace NORTETIA {
         int GetHwnd();
     }
 
+    [ComEventInterface(typeof(__clsInterOp), typeof(__clsInterOp_EventProvider))]
+    [ComVisible(false)]
+    [TypeLibType(TypeLibTypeFlags.FHidden)]
+    public interface __clsInterOp_Event {
+        event __clsInterOp_PositionSavedEventHandler PositionSaved;
+    }
+
+    [ComImport()]
+    [Guid("318BC45D-F5C0-4C8C-ADE8-61E6AB9CABDC")]
+    [CoClass(typeof(clsInterOpClass))]
+    public interface clsInterOp : _clsInterOp, __clsInterOp_Event {
+    }
+
     [ComImport()]
     [Guid("3632A14A-1FEA-41D5-AF13-21D65062F555")]
     [ClassInterface(ClassInterfaceType.None)]
@@ -158,5 +171,6 @@ namespace NORTETIA {
         [DispId(1610809355)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern int GetHwnd();
+        public virtual extern event __clsInterOp_PositionSavedEventHandler PositionSaved;
     }
 }
