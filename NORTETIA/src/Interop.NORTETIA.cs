@@ -1,133 +1,176 @@
-namespace NORTETIA
-{
-    
-    /// Provides a managed event source class.
-    internal sealed partial class __clsInterOp_EventProvider : __clsInterOp_Event, System.IDisposable
-    {
-        /// Managed connection point container for our event source.
-        private System.Runtime.InteropServices.ComTypes.IConnectionPointContainer m_ConnectionPointContainer;
-        /// Private Array List for holding all our event helpers.
-        private System.Collections.ArrayList m_aEventSinkHelpers;
-        /// Our connection point for the connectable object.
-        private System.Runtime.InteropServices.ComTypes.IConnectionPoint m_ConnectionPoint;
+namespace NORTETIA {
+    using System;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+
+    [ClassInterface(ClassInterfaceType.None)]
+    [TypeLibType(TypeLibTypeFlags.FHidden)]
+    public sealed class __clsInterOp_SinkHelper : __clsInterOp {
+        public __clsInterOp_PositionSavedEventHandler m_PositionSavedDelegate;
+        /// <summary>
+        /// Connection point cookie; zero means this sink is not advised, and the same value must be
+        /// passed when unadvising.
+        /// </summary>
+        public int m_dwCookie;
         
         /// <summary>
-        /// Runs lazily from the first add, and again after the last subscriber was removed.
+        /// Invoked by the COM server when a position is saved; with no handler attached the event
+        /// is dropped silently. The string is passed by reference, so a handler may overwrite it
+        /// and the new value is marshalled back to the server as a BSTR.
         /// </summary>
-        private void Init()
-        {
-            System.Runtime.InteropServices.ComTypes.IConnectionPoint pCP = null;
-            System.Guid __siid = new System.Guid(new byte[] {220, 13, 188, 151, 130, 162, 198, 64, 179, 196, 76, 86, 59, 155, 130, 6});
-            // Find the connection point
-            m_ConnectionPointContainer.FindConnectionPoint(ref __siid, out pCP);
-            m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(pCP));
-            // Initialize the event sink helpers list
-            m_aEventSinkHelpers = new System.Collections.ArrayList();
-        }
-        
-        ///  Event PositionSaved
-        public void add_PositionSaved(__clsInterOp_PositionSavedEventHandler value)
-        {
-            // Locks on this instance so adds and removes never interleave over the helper list and
-            // connection point.
-            System.Threading.Monitor.Enter(this);
-            try
-            {
-                if ((m_ConnectionPoint == null))
-                {
-                    this.Init();
-                }
-                __clsInterOp_SinkHelper helper = new __clsInterOp_SinkHelper();
-                int tmpCookie = 0;
-                // Advise runs before the helper is stored, so if it throws, the list is unchanged;
-                // the returned cookie is what Unadvise needs later.
-                m_ConnectionPoint.Advise(helper, out tmpCookie);
-                helper.m_dwCookie = tmpCookie;
-                helper.m_PositionSavedDelegate = value;
-                m_aEventSinkHelpers.Add(helper);
-            }
-            finally
-            {
-                System.Threading.Monitor.Exit(this);
+        public void PositionSaved(ref string a) {
+            if ((m_PositionSavedDelegate != null)) {
+                m_PositionSavedDelegate(ref a);
+                return;
             }
         }
-        
-        ///  Event PositionSaved
-        public void remove_PositionSaved(__clsInterOp_PositionSavedEventHandler value)
-        {
-            System.Threading.Monitor.Enter(this);
-            try
-            {
-                // Null before any subscriber is added and after the last one leaves; removal then
-                // does nothing.
-                if ((m_aEventSinkHelpers != null))
-                {
-                    System.Int32 lCount = m_aEventSinkHelpers.Count;
-                    for (int i = 0; (i < lCount); i = (i + 1))
-                    {
-                        __clsInterOp_SinkHelper helper = ((__clsInterOp_SinkHelper)(m_aEventSinkHelpers[i]));
-                        // Only the first helper holding an equal delegate is removed, so a handler
-                        // added twice needs two removals.
-                        if ((((helper.m_PositionSavedDelegate != null) 
-                              && helper.m_PositionSavedDelegate.Equals(value)) == true))
-                        {
-                            m_aEventSinkHelpers.RemoveAt(i);
-                            m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                            // lCount is the count before removal, so 1 means the list is now
-                            // empty; releasing and nulling both fields makes the next add run Init
-                            // again.
-                            if ((lCount == 1))
-                            {
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
-                                m_ConnectionPoint = null;
-                                m_aEventSinkHelpers = null;
-                            }
-                            break;
-                        }
-                    }
-                }
-            }
-            finally
-            {
-                System.Threading.Monitor.Exit(this);
-            }
+
+        /// <summary>
+        /// Starts unadvised with no handler, so an event arriving before wiring is ignored.
+        /// </summary>
+        internal __clsInterOp_SinkHelper() {
+            m_dwCookie = 0;
+            m_PositionSavedDelegate = null;
         }
-        
-        ///  Event PositionSaved of __clsInterOp_Event
-        event __clsInterOp_PositionSavedEventHandler __clsInterOp_Event.PositionSaved
-        {
-            add
-            {
-                this.add_PositionSaved(value);
-            }
-            remove
-            {
-                this.remove_PositionSaved(value);
-            }
-        }
-        
-        public __clsInterOp_EventProvider(object pUnkCP)
-        {
-            m_ConnectionPointContainer = ((System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)(pUnkCP));
-        }
-        
-        /// Unadvises every remaining sink, then releases the connection point.
-        ~__clsInterOp_EventProvider()
-        {
-            if ((m_ConnectionPoint != null))
-            {
-                for (int i = 0; (i < m_aEventSinkHelpers.Count); i = (i + 1))
-                {
-                    m_ConnectionPoint.Unadvise(((__clsInterOp_SinkHelper)(m_aEventSinkHelpers[i])).m_dwCookie);
-                }
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
-            }
-        }
-        
-        public void Dispose()
-        {
-            typeof(object).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
-            System.GC.SuppressFinalize(this);
-        }
+    }
+
+    [ComImport()]
+    [Guid("97BC0DDC-A282-40C6-B3C4-4C563B9B8206")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable)]
+    public interface __clsInterOp {
+        /// <summary>
+        /// Dispatch ID 1 must match the server's source interface, because events arrive through
+        /// IDispatch.Invoke by ID rather than by vtable slot.
+        /// </summary>
+        [DispId(1)]
+        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
+        void PositionSaved([In] [Out] [MarshalAs(UnmanagedType.BStr)] ref string Position);
+    }
+
+    [ComVisible(false)]
+    public delegate void __clsInterOp_PositionSavedEventHandler([In] [Out] [MarshalAs(UnmanagedType.BStr)] ref string Position);
+
+    [ComImport()]
+    [Guid("318BC45D-F5C0-4C8C-ADE8-61E6AB9CABDC")]
+    [TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable)]
+    public interface _clsInterOp {
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(1610809345)]
+        void OpenFile([In] [MarshalAs(UnmanagedType.BStr)] string FileName);
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(1610809346)]
+        void StartOptimization();
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(1610809347)]
+        void LoadPosition([In] [MarshalAs(UnmanagedType.BStr)] string Position);
+        /// <summary>
+        /// Width and Height are exposed as get_/set_ methods, not properties, so each call crosses
+        /// COM separately; the dispatch IDs must stay paired with the server's.
+        /// </summary>
+        [DispId(1610809349)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        int get_Width();
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(1610809350)]
+        void set_Width([In] int value);
+        [DispId(1610809351)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        int get_Height();
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(1610809352)]
+        void set_Height([In] int value);
+        /// <summary>
+        /// Position number is the only string argument; the other six are 32-bit integers passed by
+        /// value.
+        /// </summary>
+        [DispId(1610809353)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        int NewOptimization(
+            [In] int VOL, 
+            [In] int dP, 
+            [In] int lwa, 
+            [In] [MarshalAs(UnmanagedType.BStr)] string PosNr, 
+            [In] int B, 
+            [In] int H, 
+            [In] int L);
+        /// <summary>
+        /// The error text comes back as a BSTR that interop converts to a managed string and frees.
+        /// </summary>
+        [DispId(1610809354)]
+        [return: MarshalAs(UnmanagedType.BStr)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        string GetLastError();
+        /// <summary>
+        /// The window handle is returned as a 32-bit int, so it must be widened to IntPtr before
+        /// use.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(1610809355)]
+        int GetHwnd();
+    }
+
+    [ComEventInterface(typeof(__clsInterOp), typeof(__clsInterOp_EventProvider))]
+    [ComVisible(false)]
+    [TypeLibType(TypeLibTypeFlags.FHidden)]
+    public interface __clsInterOp_Event {
+        event __clsInterOp_PositionSavedEventHandler PositionSaved;
+    }
+
+    [ComImport()]
+    [Guid("318BC45D-F5C0-4C8C-ADE8-61E6AB9CABDC")]
+    [CoClass(typeof(clsInterOpClass))]
+    public interface clsInterOp : _clsInterOp, __clsInterOp_Event {
+    }
+
+    [ComImport()]
+    [Guid("3632A14A-1FEA-41D5-AF13-21D65062F555")]
+    [ClassInterface(ClassInterfaceType.None)]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate)]
+    [ComSourceInterfaces("NORTETIA.__clsInterOp\0\0")]
+    public class clsInterOpClass : _clsInterOp, clsInterOp, __clsInterOp_Event {
+        /// <summary>
+        /// These dispatch IDs must be identical to those on _clsInterOp, or late-bound calls reach
+        /// the wrong member.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(1610809345)]
+        public virtual extern void OpenFile([In] [MarshalAs(UnmanagedType.BStr)] string FileName);
+        [DispId(1610809346)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern void StartOptimization();
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(1610809347)]
+        public virtual extern void LoadPosition([In] [MarshalAs(UnmanagedType.BStr)] string Position);
+        [DispId(1610809349)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern int get_Width();
+        [DispId(1610809350)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern void set_Width([In] int value);
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(1610809351)]
+        public virtual extern int get_Height();
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(1610809352)]
+        public virtual extern void set_Height([In] int value);
+        [DispId(1610809353)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern int NewOptimization(
+            [In] int VOL, 
+            [In] int dP, 
+            [In] int lwa, 
+            [In] [MarshalAs(UnmanagedType.BStr)] string PosNr, 
+            [In] int B, 
+            [In] int H, 
+            [In] int L);
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        [DispId(1610809354)]
+        [return: MarshalAs(UnmanagedType.BStr)]
+        public virtual extern string GetLastError();
+        [DispId(1610809355)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern int GetHwnd();
+        public virtual extern event __clsInterOp_PositionSavedEventHandler PositionSaved;
     }
 }
