@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Runtime.InteropServices;
 
 namespace IXRATIX
 {
@@ -11,11 +10,11 @@ namespace IXRATIX
         {
             System.Runtime.InteropServices.ComTypes.IConnectionPoint tempConnectionPoint = null;
             //  Get the IConnectionPoint reference for our event interface.
-            Guid g = new Guid(0x2471ca80, 0x6a48, 0x4da0, 0x88, 0xfc, 0xe5, 0xc3, 0xf1, 0xf9, 0x27, 0xc5);
+            Guid iid = new Guid(0x2471ca80, 0x6a48, 0x4da0, 0x88, 0xfc, 0xe5, 0xc3, 0xf1, 0xf9, 0x27, 0xc5);
             // If this throws, m_ConnectionPoint stays null and the next add retries Init.
-            m_ConnectionPointContainer.FindConnectionPoint(ref g, out tempConnectionPoint);
+            m_ConnectionPointContainer.FindConnectionPoint(ref iid, out tempConnectionPoint);
 
-            m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)tempConnectionPoint;
+            m_ConnectionPoint = tempConnectionPoint;
 
             //  Initialize the arrayList which will contain our __clsInterOp_SinkHelper 
             //  object required for connection point management
@@ -37,15 +36,15 @@ namespace IXRATIX
                 __clsInterOp_SinkHelper aSinkHelper = new __clsInterOp_SinkHelper();
 
                 //  Register sink with connectionpoint
-                int tempInt32 = 0;
-                m_ConnectionPoint.Advise(aSinkHelper, out tempInt32);
+                int cookie = 0;
+                m_ConnectionPoint.Advise(aSinkHelper, out cookie);
                 // The cookie is the only key Unadvise accepts, so it is kept on the sink.
-                aSinkHelper.m_dwCookie = tempInt32;
+                aSinkHelper.m_dwCookie = cookie;
 
                 //  Associate the cookie so that it can be removed later when remove 
                 //  is called
                 aSinkHelper.m_PositionSavedDelegate = Handler;
-                m_aEventSinkHelpers.Add(aSinkHelper);		 
+                m_aEventSinkHelpers.Add(aSinkHelper);
             }
             finally
             {
@@ -63,10 +62,10 @@ namespace IXRATIX
                     return;
 
                 //  Get the current event sink helpers count
-                int tempInt = m_aEventSinkHelpers.Count;
+                int count = m_aEventSinkHelpers.Count;
 
                 //  Find the event sink helper associated with the specified event handler
-                for (int i = 0; i < tempInt; i++)
+                for (int i = 0; i < count; i++)
                 {
                     __clsInterOp_SinkHelper tempSinkHelper = (__clsInterOp_SinkHelper)m_aEventSinkHelpers[i];
                     // Delegate equality compares target and method. Each add creates its own sink,
@@ -83,9 +82,9 @@ namespace IXRATIX
                         //  If the event sink list count is equal to one on entry then there are
                         //  no outstanding events and the ConnectionPoint
                         //  should be released.
-                        if (tempInt == 1)
+                        if (count == 1)
                         {
-                            // tempInt was read before RemoveAt, so 1 means the list is now empty.
+                            // count was read before RemoveAt, so 1 means the list is now empty.
                             // Releasing and nulling the connection point makes the next add call
                             // Init again.
                             System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
@@ -125,11 +124,11 @@ namespace IXRATIX
             }
         }
 
-		  public void Dispose()
-		  {
-				typeof(object).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
-				GC.SuppressFinalize(this);
-		  }
+        public void Dispose()
+        {
+            typeof(object).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
+            GC.SuppressFinalize(this);
+        }
 
         private System.Runtime.InteropServices.ComTypes.IConnectionPointContainer m_ConnectionPointContainer;
         private System.Runtime.InteropServices.ComTypes.IConnectionPoint m_ConnectionPoint;
