@@ -1,5 +1,4 @@
 using System;
-using System.Security;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 using System.Collections;
@@ -23,10 +22,10 @@ namespace SOLLETEC
 					this.Init();
 				}
 				__clsInterOp_SinkHelper sinkHelper = new __clsInterOp_SinkHelper();
-				int num = 0;
+				int cookie = 0;
 				// Unadvise later needs this cookie, so it is kept on the sink.
-				this.m_ConnectionPoint.Advise(sinkHelper, out num);
-				sinkHelper.m_dwCookie = num;
+				this.m_ConnectionPoint.Advise(sinkHelper, out cookie);
+				sinkHelper.m_dwCookie = cookie;
 				sinkHelper.m_PositionSavedDelegate = value;
 				this.m_aEventSinkHelpers.Add(sinkHelper);
 			}
@@ -52,37 +51,27 @@ namespace SOLLETEC
 				if (this.m_aEventSinkHelpers != null)
 				{
 					int count = this.m_aEventSinkHelpers.Count;
-					checked
+					for (int i = 0; i < count; i++)
 					{
-						int i = 0;
-						if (i < count)
+						__clsInterOp_SinkHelper sinkHelper = (__clsInterOp_SinkHelper)this.m_aEventSinkHelpers[i];
+						// Only the first matching sink is removed, and each add advises a
+						// separate sink, so a handler added twice needs two removes.
+						if (sinkHelper.m_PositionSavedDelegate != null && sinkHelper.m_PositionSavedDelegate.Equals(value))
 						{
-							do
+							this.m_aEventSinkHelpers.RemoveAt(i);
+							this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+							// count was taken before RemoveAt, so a value above 1 means
+							// other sinks remain and the connection point must stay open.
+							// Otherwise the last sink is gone: release and null it so the
+							// next add calls Init again.
+							if (count > 1)
 							{
-								__clsInterOp_SinkHelper sinkHelper = (__clsInterOp_SinkHelper)this.m_aEventSinkHelpers[i];
-								// Only the first matching sink is removed, and each add advises a
-								// separate sink, so a handler added twice needs two removes.
-								if (sinkHelper.m_PositionSavedDelegate != null && sinkHelper.m_PositionSavedDelegate.Equals(value))
-								{
-									this.m_aEventSinkHelpers.RemoveAt(i);
-									this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-									// count was taken before RemoveAt, so a value above 1 means
-									// other sinks remain and the connection point must stay open.
-									// Otherwise the last sink is gone: release and null it so the
-									// next add calls Init again.
-									if (count > 1)
-									{
-										break;
-									}
-									Marshal.ReleaseComObject(this.m_ConnectionPoint);
-									this.m_ConnectionPoint = null;
-									this.m_aEventSinkHelpers = null;
-									break;
-								}
-								i++;
-								continue;
+								break;
 							}
-							while (i < count);
+							Marshal.ReleaseComObject(this.m_ConnectionPoint);
+							this.m_ConnectionPoint = null;
+							this.m_aEventSinkHelpers = null;
+							break;
 						}
 					}
 				}
@@ -92,12 +81,12 @@ namespace SOLLETEC
 		private void Init()
 		{
 			IConnectionPoint connectionPoint = null;
-			Guid iID_ClsInterOp_Event = new Guid(new byte[]
+			Guid iid = new Guid(new byte[]
 			{
 				76, 42, 47, 101, 193, 69, 168, 71,
 				189, 213, 180, 237, 161, 83, 165, 45
 			});
-			this.m_ConnectionPointContainer.FindConnectionPoint(ref iID_ClsInterOp_Event, out connectionPoint);
+			this.m_ConnectionPointContainer.FindConnectionPoint(ref iid, out connectionPoint);
 			this.m_ConnectionPoint = connectionPoint;
 			this.m_aEventSinkHelpers = new ArrayList();
 		}
@@ -112,22 +101,12 @@ namespace SOLLETEC
 			// Every remaining sink is unadvised before the connection point itself is released.
 			if (this.m_ConnectionPoint != null)
 			{
-				checked
+				for (int i = 0; i < this.m_aEventSinkHelpers.Count; i++)
 				{
-					int num = this.m_aEventSinkHelpers.Count - 1;
-					int num2 = 0;
-					if (num2 <= num)
-					{
-						do
-						{
-							__clsInterOp_SinkHelper sinkHelper = (__clsInterOp_SinkHelper)this.m_aEventSinkHelpers[num2];
-							this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-							num2++;
-						}
-						while (num2 != num + 1);
-					}
-					Marshal.ReleaseComObject(this.m_ConnectionPoint);
+					__clsInterOp_SinkHelper sinkHelper = (__clsInterOp_SinkHelper)this.m_aEventSinkHelpers[i];
+					this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
 				}
+				Marshal.ReleaseComObject(this.m_ConnectionPoint);
 			}
 		}
 
