@@ -16,9 +16,9 @@ namespace LANVILIN
         private void Init()
         {
             IConnectionPoint pIConnectionPoint = null;
-            Guid     _IID_IDBG_DimOutEvents = new Guid("{6E02687B-C812-4C40-8B51-DF44512B6CEB}");
+            Guid iid = new Guid("{6E02687B-C812-4C40-8B51-DF44512B6CEB}");
 
-            this.m_ConnectionPointContainer.FindConnectionPoint(ref _IID_IDBG_DimOutEvents, out pIConnectionPoint);
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref iid, out pIConnectionPoint);
             this.m_ConnectionPoint = pIConnectionPoint;
             this.m_aEventSinkHelpers = new ArrayList();
         }
@@ -56,8 +56,8 @@ namespace LANVILIN
                 // then does nothing.
                 if (this.m_aEventSinkHelpers != null)
                 {
-                    int num = this.m_aEventSinkHelpers.Count;
-                    for (int i = 0; i < num; i++)
+                    int count = this.m_aEventSinkHelpers.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         __clsInterOp_SinkHelper helper = (__clsInterOp_SinkHelper)this.m_aEventSinkHelpers[i];
                         // Only the first matching receiver is detached. Adding the same handler
@@ -66,10 +66,10 @@ namespace LANVILIN
                         {
                             this.m_aEventSinkHelpers.RemoveAt(i);
                             this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                            // num is the count taken before RemoveAt, so num <= 1 means the list
+                            // count was taken before RemoveAt, so count <= 1 means the list
                             // is now empty. The connection point is released and nulled, and the
                             // next add then finds it again through Init.
-                            if (num <= 1)
+                            if (count <= 1)
                             {
                                 Marshal.ReleaseComObject(this.m_ConnectionPoint);
                                 this.m_ConnectionPoint = null;
