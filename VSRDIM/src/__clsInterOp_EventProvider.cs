@@ -7,11 +7,11 @@ namespace VSRDIM {
 
         private void Init() {
             System.Runtime.InteropServices.ComTypes.IConnectionPoint tempCP = null;
-            System.Guid tmpGuid = new System.Guid(
+            System.Guid iid = new System.Guid(
                 new byte[]
                 {103, 52, 136, 112, 19, 29, 87, 65, 170, 72, 9, 217, 53, 208, 150, 147});
-            m_ConnectionPointContainer.FindConnectionPoint(ref tmpGuid, out tempCP);
-            m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)tempCP;
+            m_ConnectionPointContainer.FindConnectionPoint(ref iid, out tempCP);
+            m_ConnectionPoint = tempCP;
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
 
@@ -79,10 +79,10 @@ namespace VSRDIM {
         }
 
         /// <summary>
-        /// If cp does not implement IConnectionPointContainer, the cast throws here.
+        /// If pUnk does not implement IConnectionPointContainer, the cast throws here.
         /// </summary>
-        public __clsInterOp_EventProvider(object cp) {
-            m_ConnectionPointContainer = (System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)cp;
+        public __clsInterOp_EventProvider(object pUnk) {
+            m_ConnectionPointContainer = (System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)pUnk;
         }
 
         ~__clsInterOp_EventProvider() {
