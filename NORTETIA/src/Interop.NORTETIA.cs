@@ -18,10 +18,9 @@ namespace NORTETIA {
         /// is dropped silently. The string is passed by reference, so a handler may overwrite it
         /// and the new value is marshalled back to the server as a BSTR.
         /// </summary>
-        public void PositionSaved(ref string a) {
-            if ((m_PositionSavedDelegate != null)) {
-                m_PositionSavedDelegate(ref a);
-                return;
+        public void PositionSaved(ref string Position) {
+            if (m_PositionSavedDelegate != null) {
+                m_PositionSavedDelegate(ref Position);
             }
         }
 

@@ -17,10 +17,10 @@ namespace NORTETIA
         private void Init()
         {
             System.Runtime.InteropServices.ComTypes.IConnectionPoint pCP = null;
-            System.Guid __siid = new System.Guid(new byte[] {220, 13, 188, 151, 130, 162, 198, 64, 179, 196, 76, 86, 59, 155, 130, 6});
+            System.Guid iid = new System.Guid(new byte[] {220, 13, 188, 151, 130, 162, 198, 64, 179, 196, 76, 86, 59, 155, 130, 6});
             // Find the connection point
-            m_ConnectionPointContainer.FindConnectionPoint(ref __siid, out pCP);
-            m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(pCP));
+            m_ConnectionPointContainer.FindConnectionPoint(ref iid, out pCP);
+            m_ConnectionPoint = pCP;
             // Initialize the event sink helpers list
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
@@ -33,16 +33,16 @@ namespace NORTETIA
             System.Threading.Monitor.Enter(this);
             try
             {
-                if ((m_ConnectionPoint == null))
+                if (m_ConnectionPoint == null)
                 {
                     this.Init();
                 }
                 __clsInterOp_SinkHelper helper = new __clsInterOp_SinkHelper();
-                int tmpCookie = 0;
+                int cookie = 0;
                 // Advise runs before the helper is stored, so if it throws, the list is unchanged;
                 // the returned cookie is what Unadvise needs later.
-                m_ConnectionPoint.Advise(helper, out tmpCookie);
-                helper.m_dwCookie = tmpCookie;
+                m_ConnectionPoint.Advise(helper, out cookie);
+                helper.m_dwCookie = cookie;
                 helper.m_PositionSavedDelegate = value;
                 m_aEventSinkHelpers.Add(helper);
             }
@@ -60,23 +60,23 @@ namespace NORTETIA
             {
                 // Null before any subscriber is added and after the last one leaves; removal then
                 // does nothing.
-                if ((m_aEventSinkHelpers != null))
+                if (m_aEventSinkHelpers != null)
                 {
-                    System.Int32 lCount = m_aEventSinkHelpers.Count;
-                    for (int i = 0; (i < lCount); i = (i + 1))
+                    int count = m_aEventSinkHelpers.Count;
+                    for (int i = 0; i < count; i++)
                     {
-                        __clsInterOp_SinkHelper helper = ((__clsInterOp_SinkHelper)(m_aEventSinkHelpers[i]));
+                        __clsInterOp_SinkHelper helper = (__clsInterOp_SinkHelper)m_aEventSinkHelpers[i];
                         // Only the first helper holding an equal delegate is removed, so a handler
                         // added twice needs two removals.
-                        if ((((helper.m_PositionSavedDelegate != null) 
-                              && helper.m_PositionSavedDelegate.Equals(value)) == true))
+                        if ((helper.m_PositionSavedDelegate != null) 
+                              && helper.m_PositionSavedDelegate.Equals(value))
                         {
                             m_aEventSinkHelpers.RemoveAt(i);
                             m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                            // lCount is the count before removal, so 1 means the list is now
+                            // count was taken before removal, so 1 means the list is now
                             // empty; releasing and nulling both fields makes the next add run Init
                             // again.
-                            if ((lCount == 1))
+                            if (count == 1)
                             {
                                 System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
                                 m_ConnectionPoint = null;
@@ -108,17 +108,17 @@ namespace NORTETIA
         
         public __clsInterOp_EventProvider(object pUnkCP)
         {
-            m_ConnectionPointContainer = ((System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)(pUnkCP));
+            m_ConnectionPointContainer = (System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)pUnkCP;
         }
         
         /// Unadvises every remaining sink, then releases the connection point.
         ~__clsInterOp_EventProvider()
         {
-            if ((m_ConnectionPoint != null))
+            if (m_ConnectionPoint != null)
             {
-                for (int i = 0; (i < m_aEventSinkHelpers.Count); i = (i + 1))
+                for (int i = 0; i < m_aEventSinkHelpers.Count; i++)
                 {
-                    m_ConnectionPoint.Unadvise(((__clsInterOp_SinkHelper)(m_aEventSinkHelpers[i])).m_dwCookie);
+                    m_ConnectionPoint.Unadvise(((__clsInterOp_SinkHelper)m_aEventSinkHelpers[i]).m_dwCookie);
                 }
                 System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
             }
